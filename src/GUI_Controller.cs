@@ -70,7 +70,6 @@ public class GUI_Controller : MonoBehaviour {
 	/// </summary>
 	void Awake()
 		{buttons.gameObject.SetActive(false);
-		PlayerPrefs.SetInt("FX",1);
 		hidestart = false;
 		timerstop =false;
 		start=true;
