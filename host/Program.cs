@@ -124,7 +124,7 @@ public static class Program {
 		weapon.enemyTags = new[] { "Enemy" };
 		weapon.lockTargetTime = 3;
 		weapon.Head = head;
-		weapon.BulletSpawnPoint = Place(new GameObject("spawn point"), new Vector3(0, 29, 2), head.transform);
+		weapon.BulletSpawnPoint = Place(new GameObject("spawn point"), new Vector3(0, 29, 2), player.transform);
 		weapon.BulletPrefab = missile;
 		weapon.MuzzleFlashPrefab = Effect("muzzle flash");
 		weapon.fireBtnActive = fire.gameObject;

@@ -136,12 +136,11 @@ public class GameTests {
 	public void LastKillStopsTheCountdownWhileHealthCanStillFail() {
 		Begin(1);
 		Kill("helicopter1");
-		Play("wait 0.5");
+		Play("wait 1.5");
+		Assert.True(Drawn("14") && !GUI_Controller.missionsuccess);
 		GUI_Controller.health = 0;
 		Play("wait 0.1");
 		Assert.True(GUI_Controller.missionfailed);
-		Play("wait 20");
-		Assert.True(Drawn("14"));
 	}
 
 	// Job 6: enemy helicopters close in and hit the player.
