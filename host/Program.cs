@@ -69,11 +69,12 @@ public static class Program {
 			}
 			break;
 		case "load":
-			if (Engine.SceneIndex(arg) < 0) {
+			int scene = Engine.SceneIndex(arg);
+			if (scene < 0) {
 				Console.WriteLine("no scene " + arg);
 				return;
 			}
-			Engine.Load(Engine.SceneIndex(arg));
+			Engine.Load(scene);
 			Engine.Frame();
 			break;
 		case "":

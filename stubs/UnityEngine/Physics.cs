@@ -67,13 +67,14 @@ namespace UnityEngine {
 			hitInfo = new RaycastHit();
 			Vector3 d = direction.normalized;
 			foreach (Collider c in Colliders()) {
+				Vector3 min = c.min, max = c.max;
 				float near = float.NegativeInfinity, far = maxDistance;
 				for (int i = 0; i < 3; i++) {
 					if (System.Math.Abs(d[i]) < 1e-7f) {
-						if (origin[i] < c.min[i] || origin[i] > c.max[i]) far = -1;
+						if (origin[i] < min[i] || origin[i] > max[i]) far = -1;
 						continue;
 					}
-					float t1 = (c.min[i] - origin[i]) / d[i], t2 = (c.max[i] - origin[i]) / d[i];
+					float t1 = (min[i] - origin[i]) / d[i], t2 = (max[i] - origin[i]) / d[i];
 					near = System.Math.Max(near, System.Math.Min(t1, t2));
 					far = System.Math.Min(far, System.Math.Max(t1, t2));
 				}
