@@ -216,7 +216,7 @@ public class LevelSelection : MonoBehaviour {
 			{
 				if (GUI.Button(new Rect(originalWidth/2-140,originalHeight/2+35,130,95),string.Empty,levelstyle6))
 				{
-					PlayerPrefs.SetInt("SelectMission",5);
+					PlayerPrefs.SetInt("SelectMission",6);
 					PlayerPrefs.SetInt("helicopterlevel1",0);
 					PlayerPrefs.SetInt("helicopterlevel2",0);
 					PlayerPrefs.SetInt("helicopterlevel3",0);
@@ -244,7 +244,7 @@ public class LevelSelection : MonoBehaviour {
 			{
 				if (GUI.Button(new Rect(originalWidth/2+10,originalHeight/2+35,130,95),string.Empty,levelstyle7))
 				{
-					PlayerPrefs.SetInt("SelectMission",5);
+					PlayerPrefs.SetInt("SelectMission",7);
 					PlayerPrefs.SetInt("helicopterlevel1",0);
 					PlayerPrefs.SetInt("helicopterlevel2",0);
 					PlayerPrefs.SetInt("helicopterlevel3",0);
@@ -272,7 +272,7 @@ public class LevelSelection : MonoBehaviour {
 			{
 				if (GUI.Button(new Rect(originalWidth/2+160,originalHeight/2+35,130,95),string.Empty,levelstyle8))
 				{
-					PlayerPrefs.SetInt("SelectMission",5);
+					PlayerPrefs.SetInt("SelectMission",8);
 					StartCoroutine(ShowAdWhenReady());
 					PlayerPrefs.SetInt("helicopterlevel1",0);
 					PlayerPrefs.SetInt("helicopterlevel2",0);

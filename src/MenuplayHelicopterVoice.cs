@@ -13,9 +13,9 @@ public class MenuplayHelicopterVoice : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
+		this.audio.clip = heliCopterSound;
 		if(PlayerPrefs.GetInt("FX") == 0)
 		{
-			this.audio.clip = heliCopterSound;
 			this.audio.Play();
 		}
 	}

@@ -49,6 +49,11 @@ public class GameTests {
 		Assert.Equal(3, Said().Split("ad: Unity Ads shown").Length - 1);
 		Play("wait 0.1");
 		Assert.Equal("GamePlay", Application.loadedLevelName);
+		foreach (int mission in new[] { 6, 7, 8 }) {
+			PlayerPrefs.SetInt("helicopterLevelCompleted", 8);
+			Play("load LevelSelection", "click levelstyle" + mission);
+			Assert.Equal(mission, PlayerPrefs.GetInt("SelectMission"));
+		}
 	}
 
 	[Fact]
@@ -319,7 +324,10 @@ public class GameTests {
 		PlayerPrefs.SetInt("FX", 1);
 		Play("wait 0.1");
 		Assert.Contains("sound: stop", Said());
+		Play("load Menu", "wait 0.1");
 		PlayerPrefs.SetInt("FX", 0);
+		Play("wait 0.1");
+		Assert.Contains("sound: play heliCopterSound", Said());
 		Begin(1);
 		Assert.Contains("sound: play heliCopterSound", Said());
 		Play("click pausebtn", "wait 0.1");
