@@ -49,8 +49,8 @@ public class GameTests {
 		Assert.Equal(3, Said().Split("ad: Unity Ads shown").Length - 1);
 		Play("wait 0.1");
 		Assert.Equal("GamePlay", Application.loadedLevelName);
+		PlayerPrefs.SetInt("helicopterLevelCompleted", 8);
 		foreach (int mission in new[] { 6, 7, 8 }) {
-			PlayerPrefs.SetInt("helicopterLevelCompleted", 8);
 			Play("load LevelSelection", "click levelstyle" + mission);
 			Assert.Equal(mission, PlayerPrefs.GetInt("SelectMission"));
 		}
