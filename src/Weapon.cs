@@ -207,8 +207,7 @@ public class Weapon : MonoBehaviour {
 
 			//Using Raycast to generate bullet damage
 
-			if (ammoType == 0) {
-				//ammo type is Raycast
+			if (ammoType == AmmoType.Raycast) {
 				int jj=0;
 
 				for (int i = 0; i < bulletsIn1Shot; i++)
