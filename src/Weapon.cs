@@ -208,7 +208,7 @@ public class Weapon : MonoBehaviour {
 			//Using Raycast to generate bullet damage
 
 			if (ammoType == AmmoType.Raycast) {
-				int jj=0;
+				int hitCount=0;
 
 				for (int i = 0; i < bulletsIn1Shot; i++)
 				{
@@ -225,10 +225,9 @@ public class Weapon : MonoBehaviour {
 						Debug.DrawLine(transform.position, hit.point);
 
 						if (weaponType == WeaponType.Shotgun){
-							// jj counts only rays that hit, so misses leave later entries
-							// unchanged.
-							targets[jj]=hit;
-							jj++;
+							// Misses take no entry, so they leave later entries unchanged.
+							targets[hitCount]=hit;
+							hitCount++;
 						}
 						
 						
