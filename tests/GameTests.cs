@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The game's jobs, run through the host's own scenes and commands.</summary>
+/// <summary>What the game does, run through the host's own scenes and commands.</summary>
 public class GameTests {
 	readonly StringWriter printed = new StringWriter();
 
@@ -36,7 +36,7 @@ public class GameTests {
 		Play("load LevelSelection", "click levelstyle" + mission, "wait 1", "click startstyle", "wait 1");
 	}
 
-	// Job 1: mission select.
+	// Mission select.
 	[Fact]
 	public void ChoosingAMissionSavesItAndLoadsGamePlay() {
 		PlayerPrefs.SetInt("helicopterLevelCompleted", 3);
@@ -66,14 +66,14 @@ public class GameTests {
 		Assert.Equal("Menu", Application.loadedLevelName);
 	}
 
-	// Job 2: mission setup.
+	// Mission setup.
 	[Fact]
 	public void MissionTwoFliesItsOwnHelicopters() {
 		Begin(2, 2);
 		Assert.Equal(new[] { "helicopter3", "helicopter4", "helicopter5" }, Engine.Objects().Select(g => g.name).Where(n => n.StartsWith("helicopter")));
 	}
 
-	// Job 3: objectives, countdown, ticking, failure on time, retry and home.
+	// Objectives, countdown, ticking, failure on time, retry and home.
 	[Fact]
 	public void CountdownRunsOutAndFailsTheMission() {
 		Play("click levelstyle1", "wait 1");
@@ -91,7 +91,7 @@ public class GameTests {
 		Assert.Equal("Menu", Application.loadedLevelName);
 	}
 
-	// Job 4: pause, resume, retry, home.
+	// Pause, resume, retry, home.
 	[Fact]
 	public void PauseStopsTheClockUntilResumed() {
 		Begin(1);
@@ -116,7 +116,7 @@ public class GameTests {
 		Assert.True(GUI_Controller.missionsuccess);
 	}
 
-	// Job 5: kills to the target, success, progress, next.
+	// Kills to the target, success, progress, next.
 	[Fact]
 	public void WinningMissionOneOpensMissionTwo() {
 		Play("click levelstyle1", "wait 1", "click startstyle", "wait 1", "touch lock", "wait 0.5", "touch fire", "wait 8");
@@ -148,7 +148,7 @@ public class GameTests {
 		Assert.True(GUI_Controller.missionfailed);
 	}
 
-	// Job 6: enemy helicopters close in and hit the player.
+	// Enemy helicopters close in and hit the player.
 	[Fact]
 	public void HelicoptersCloseInAndWearDownHealth() {
 		Begin(4, 4);
@@ -161,7 +161,7 @@ public class GameTests {
 		Assert.True(GUI_Controller.missionfailed);
 	}
 
-	// Job 7: launcher.
+	// Launcher.
 	[Fact]
 	public void FireButtonLaunchesAMissile() {
 		Begin(1);
@@ -176,7 +176,7 @@ public class GameTests {
 		Assert.NotNull(Find("fire"));
 	}
 
-	// Job 8: target lock.
+	// Target lock.
 	[Fact]
 	public void LockMarksTheTargetAheadAndDropsItBehind() {
 		Begin(1);
@@ -193,7 +193,7 @@ public class GameTests {
 		Assert.NotNull(Find("lock"));
 	}
 
-	// Job 9: guided missile.
+	// Guided missile.
 	[Fact]
 	public void LockedMissileFindsAnEnemyByTagAndDestroysIt() {
 		Begin(2, 2);
@@ -208,7 +208,7 @@ public class GameTests {
 		Assert.Equal(1, DragonCounter.killedanimals);
 	}
 
-	// Job 10: explosion.
+	// Explosion.
 	[Fact]
 	public void UnlockedMissileFliesStraightAndGoesOffAfterItsLifeTime() {
 		Begin(2, 2);
@@ -239,7 +239,7 @@ public class GameTests {
 		Assert.NotNull(Find("explosion(Clone)"));
 	}
 
-	// Job 11: enemy destroyed.
+	// Enemy destroyed.
 	[Fact]
 	public void DestroyedHelicopterIsCountedOnceFallsAndExplodes() {
 		Begin(1);
@@ -255,7 +255,7 @@ public class GameTests {
 		Assert.True(Find("helicopter1") == null && Find("destroyEffect(Clone)") != null);
 	}
 
-	// Job 12: raycast weapons, set up as a designer would before the scene runs.
+	// Raycast weapons, set up as a designer would before the scene runs.
 	static Weapon RaycastWeapon(Weapon.WeaponType type) {
 		Play("click levelstyle1");
 		Weapon weapon = Get<Weapon>("Player");
@@ -306,7 +306,7 @@ public class GameTests {
 		Assert.True(weapon.disperse > 0 && Find("Main Camera").transform.forward.y > 0);
 	}
 
-	// Job 13: timed removal.
+	// Timed removal.
 	[Fact]
 	public void EffectsAreRemovedAfterTheirDieTime() {
 		Begin(1);
@@ -316,7 +316,7 @@ public class GameTests {
 		Assert.Null(Find("muzzle flash(Clone)"));
 	}
 
-	// Job 14: rotor sound.
+	// Rotor sound.
 	[Fact]
 	public void RotorFollowsTheFxSettingAndStopsWhilePaused() {
 		Play("load Menu");
